@@ -19,8 +19,8 @@ namespace LogConverterModbus
         }
 
         /// <summary>
-        /// Replaced after each frame. Bytes after the last terminator stay here and are never
-        /// reported.
+        /// Replaced after each frame and at the start of each Read, so bytes after the last
+        /// terminator are never reported.
         /// </summary>
         private MemoryStream m_frame_buffer = new MemoryStream();
         private bool m_in_frame;
@@ -103,6 +103,7 @@ namespace LogConverterModbus
                 bool bEscapeSeq = false;
 
                 m_in_frame = false;
+                m_frame_buffer = new MemoryStream();
                 // 処理の都合上、閉じ込みモードを基本状態とする
                 while ((c = fs_in.ReadByte()) != -1) {
                     if (bEscapeSeq == true) {
