@@ -62,19 +62,19 @@ namespace LogConverterModbus
 
             // Frames under SZ_MIN bytes are passed on as unknown, including an empty one from
             // back-to-back terminators.
-            if (buffer.Length < 4) {
+            if (buffer.Length < ModbusRTU.SZ_MIN) {
                 frame.unknown = true;
             } else {
                 // The CRC is stored low byte first, so trailing bytes 34 12 give 0x1234.
-                frame.crc = buffer[buffer.Length - 2];      // CRC-Low
-                frame.crc += buffer[buffer.Length - 2 + 1] * 256;   // CRC-High
+                frame.crc = buffer[buffer.Length - ModbusRTU.SZ_CRC];      // CRC-Low
+                frame.crc += buffer[buffer.Length - ModbusRTU.SZ_CRC + 1] * 256;   // CRC-High
                 // Counts the bytes between function and CRC, so an 8-byte frame has 4 data bytes.
                 frame.dataLength = buffer.Length - DATABYTE_INDEX - ModbusRTU.SZ_CRC;
 
                 for (int i = 0; i < buffer.Length; i++) {
                     switch (i) {
-                        case ModbusRTU.OFS_ADDRESS: frame.address = buffer[0]; break;
-                        case ModbusRTU.OFS_FUNCTION: frame.function = buffer[1]; break;
+                        case ModbusRTU.OFS_ADDRESS: frame.address = buffer[ModbusRTU.OFS_ADDRESS]; break;
+                        case ModbusRTU.OFS_FUNCTION: frame.function = buffer[ModbusRTU.OFS_FUNCTION]; break;
                     }
                 }
             }
