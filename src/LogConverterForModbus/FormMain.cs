@@ -141,9 +141,9 @@ namespace LogConverterForModbus
             formProgress.Show();
         }
 
-/// <summary>
-/// プログレス画面を閉じる
-/// </summary>
+        /// <summary>
+        /// プログレス画面を閉じる
+        /// </summary>
         private void closeFormProgress()
         {
             formProgress.Hide();
